@@ -65,8 +65,8 @@ public class HitRing : MonoBehaviour {
         if (col.gameObject.tag.Equals("Player"))
         {
 			counter2++;
-			// counter2 is never reset, so only the first collision with the player over the ring's
-			// lifetime sets hit.
+			// counter2 is reset when the ring goes back to the pool, so only the first collision
+			// with the player in each use sets hit.
 			if(counter2==1){
 		hit = true; 
             _anim.SetBool("Hit",true);
@@ -126,6 +126,7 @@ public class HitRing : MonoBehaviour {
         enteredRing = false;
         hit = false;
         count = 0;
+        counter2 = 0;
         // Deactivating hands the ring back to the pool as free.
         gameObject.SetActive(false);
     }

@@ -71,7 +71,7 @@ public class levelStatusManager : MonoBehaviour
 		diableRings();
 
 		// Computes the distanceTravelled
-		distanceTravelled = Mathf.RoundToInt(MainCharacterMovement.myCharacter.startPoint.transform.position.x + MainCharacterMovement.myCharacter.transform.position.x);
+		distanceTravelled = Mathf.RoundToInt(MainCharacterMovement.myCharacter.transform.position.x - MainCharacterMovement.myCharacter.startPoint.transform.position.x);
 
 		//updates the lives
 		UpdateLives();
