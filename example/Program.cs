@@ -78,7 +78,7 @@ public static class Program
 				(r.transform.position.y - SideScrollPhysics.PlayerCentre - SideScrollPhysics.HoleRadius * r.transform.localScale.y).ToString("0.00") + " to " +
 				(r.transform.position.y - SideScrollPhysics.PlayerCentre + SideScrollPhysics.HoleRadius * r.transform.localScale.y).ToString("0.00") + ")");
 		return $"{Read(status.distanceDisplay)} | Ring score: {Read(status.ringScoreDisplay)} | {Read(status.bestDistDisplay)} | {Read(status.bestRingDisplay)}\n" +
-			$"Lives shown: {string.Join(" ", lives)}{(GameOver() ? " | GAME OVER (restart)" : "")}\n" +
+			$"Lives shown: {(lives.Any() ? string.Join(" ", lives) : "none")}{(GameOver() ? " | GAME OVER (restart)" : "")}\n" +
 			$"Player at {player.transform.position}, velocity {player.GetComponent<Rigidbody>().velocity} | camera x {Camera.main.transform.position.x:0.00} | background x {Scenes.background.transform.position.x:0.00}\n" +
 			$"Tiles: {colours.FirstOrDefault(c => c.Item2.Equals(colour)).Item1 ?? "unlit"}\n" +
 			$"Rings ahead at x: {string.Join(", ", rings)}";
