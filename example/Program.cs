@@ -81,6 +81,6 @@ public static class Program
 			$"Lives shown: {(lives.Any() ? string.Join(" ", lives) : "none")}{(GameOver() ? " | GAME OVER (restart)" : "")}\n" +
 			$"Player at {player.transform.position}, velocity {player.GetComponent<Rigidbody>().velocity} | camera x {Camera.main.transform.position.x:0.00} | background x {Scenes.background.transform.position.x:0.00}\n" +
 			$"Tiles: {colours.FirstOrDefault(c => c.Item2.Equals(colour)).Item1 ?? "unlit"}\n" +
-			$"Rings ahead at x: {string.Join(", ", rings)}";
+			$"Rings active: {ObjectPooler.current.pooledObjects.Count(r => r.activeInHierarchy)}; ahead at x: {string.Join(", ", rings)}";
 	}
 }

@@ -19,6 +19,7 @@ public abstract class GameTest
 	static GameTest()
 	{
 		Environment.SetEnvironmentVariable("UNITY_PLAYERPREFS", PrefsFile);
+		Console.SetError(TextWriter.Null);
 		Scenes.Register();
 	}
 
