@@ -74,7 +74,7 @@ public static class Program
 		var rings = ObjectPooler.current.pooledObjects
 			.Where(r => r.activeInHierarchy && r.transform.position.x >= player.transform.position.x)
 			.OrderBy(r => r.transform.position.x)
-			.Select(r => r.transform.position.x.ToString("0.0") + " (feet " +
+			.Select(r => r.transform.position.x.ToString("0.0") + " at height " + r.transform.position.y.ToString("0.00") + " (feet " +
 				(r.transform.position.y - SideScrollPhysics.PlayerCentre - SideScrollPhysics.HoleRadius * r.transform.localScale.y).ToString("0.00") + " to " +
 				(r.transform.position.y - SideScrollPhysics.PlayerCentre + SideScrollPhysics.HoleRadius * r.transform.localScale.y).ToString("0.00") + ")");
 		return $"{Read(status.distanceDisplay)} | Ring score: {Read(status.ringScoreDisplay)} | {Read(status.bestDistDisplay)} | {Read(status.bestRingDisplay)}\n" +

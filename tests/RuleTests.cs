@@ -109,18 +109,27 @@ public class RuleTests : GameTest
 		Assert.Equal(new float[] { 65, 65, 80, 80, 95, 95, 110, 110 }, ActiveRings().Select(r => r.transform.position.x));
 	}
 
-	[Fact]
-	public void RingHitInEachUseIsNeverCollected()
+	/// <summary>
+	/// Uses the first ring once, lets it go back to the pool and runs on until the next tile takes
+	/// it again.
+	/// </summary>
+	static GameObject ReuseFirstRing(float off)
 	{
 		Play();
 		RunPast(Scenes.TriggerAt);
-		var ring = Aim(ActiveRings()[0], Rim);
+		var ring = Aim(ActiveRings()[0], off);
 		RunPast(ring.transform.position.x);
 		Do("run 30");
 		Assert.False(ring.activeSelf);
 		RunPast(Scenes.TileLength + Scenes.TriggerAt);
 		Assert.True(ring.activeSelf);
-		Aim(ring, Rim);
+		return ring;
+	}
+
+	[Fact]
+	public void RingHitInEachUseIsNeverCollected()
+	{
+		var ring = Aim(ReuseFirstRing(Rim), Rim);
 		RunPast(ring.transform.position.x);
 		Assert.True(Anim(ring, "Hit"));
 		Assert.False(ring.GetComponent<HitRing>().passed);
@@ -132,13 +141,7 @@ public class RuleTests : GameTest
 	[Fact]
 	public void RingBackFromPoolPlaysAsNew()
 	{
-		Play();
-		RunPast(Scenes.TriggerAt);
-		var ring = Aim(ActiveRings()[0], Hole);
-		RunPast(ring.transform.position.x);
-		Do("run 30");
-		RunPast(Scenes.TileLength + Scenes.TriggerAt);
-		Assert.True(ring.activeSelf);
+		var ring = ReuseFirstRing(Hole);
 		Assert.False(Anim(ring, "SpawnFlorish"));
 		Do("run 50");
 		Assert.True(ring.activeSelf);

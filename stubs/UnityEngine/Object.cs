@@ -222,11 +222,10 @@ namespace UnityEngine
 				awoken = true;
 				Engine.Send(this, "Awake", null);
 			}
-			if (!enabled)
-				return;
 			if (!active)
 				Engine.StopCoroutines(this, null);
-			Engine.Send(this, active ? "OnEnable" : "OnDisable", null);
+			if (enabled)
+				Engine.Send(this, active ? "OnEnable" : "OnDisable", null);
 		}
 
 		internal override void Copied() => awoken = started = false;
