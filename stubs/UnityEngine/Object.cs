@@ -22,15 +22,15 @@ namespace UnityEngine
 
 		public override int GetHashCode() => base.GetHashCode();
 
-		public static T Instantiate<T>(T original) where T : Object => (T)(Object)((GameObject)(Object)original).Clone();
+		public static T Instantiate<T>(T original) where T : Object => (original as GameObject).Clone() as T;
 
 		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
 		{
-			var copy = (GameObject)(Object)((GameObject)(Object)original).Clone(false);
+			var copy = (original as GameObject).Clone(false);
 			copy.transform.position = position;
 			copy.transform.rotation = rotation;
 			copy.Enter();
-			return (T)(Object)copy;
+			return copy as T;
 		}
 	}
 
