@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -8,7 +9,7 @@ public class levelStatusManager : MonoBehaviour
 	public GameObject gameOverCanvasObject;
 	private Animator _gameOverAnim;
 	public int ringScore = 0;
-	private int count=0;
+	private List<HitRing> scoredRings = new List<HitRing>();
 	public GameObject ringScoreDisplay;
 	public GameObject distanceDisplay;
 	public GameObject bestDistDisplay;
@@ -103,16 +104,16 @@ public class levelStatusManager : MonoBehaviour
 		//Increases the raing score
 		for (int i = 0; i < RingManager.Singleton.Rings.Count; ++i)
 		{
+			// Each ring counts once while passed, however many frames that lasts.
 			if(RingManager.Singleton.Rings[i].passed == true)
 			{
-				count++;
-				UpdateScore();
-				
-				if(count == 1){
+				if(!scoredRings.Contains(RingManager.Singleton.Rings[i])){
+					scoredRings.Add(RingManager.Singleton.Rings[i]);
 					ringScore += 1;
-				} else {
-					count = 0;
 				}
+				UpdateScore();
+			} else {
+				scoredRings.Remove(RingManager.Singleton.Rings[i]);
 			}
 		}
 
