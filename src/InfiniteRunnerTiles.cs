@@ -195,10 +195,9 @@ public class InfiniteRunnerTiles : MonoBehaviour {
     /// </summary>
     void OnTriggerEnter(Collider other)
     {
+        if (other.gameObject.tag != "Player") return;
         if (this.gameObject.name.Equals("Trigger1"))
         {
-            // Reads the player component before the tag check, so any other object entering a
-            // trigger without MainCharacterMovement throws here.
             currentTile = other.gameObject.GetComponent<MainCharacterMovement>().currentFloorName;
             // IsActive is cleared in the first matching branch, so the later timer checks in the
             // same call do not fire again.
