@@ -111,7 +111,7 @@ public class MainCharacterMovement : MonoBehaviour {
         {
             // Extra pull of gravity times 3.5, added on top of normal gravity only while airborne,
             // so falls are quicker than rises.
-            my_RigidBody.AddForce(Physics.gravity * gravityMultiplier, ForceMode.Impulse);
+            my_RigidBody.AddForce(Physics.gravity * gravityMultiplier, ForceMode.Acceleration);
         }
     }
 

@@ -55,8 +55,8 @@ public class JobTests : GameTest
 			peak = Math.Max(peak, At.y);
 		}
 		Assert.Equal(Player.jumpTimeFrames, held);
-		Assert.InRange(peak, 5.5f, 6.2f);
-		Assert.Equal(-9.81f * (0.02f + 3.5f / 100), lastRise, 3);
+		Assert.InRange(peak, 4.3f, 5f);
+		Assert.Equal(-9.81f * (1 + 3.5f) * 0.02f, lastRise, 3);
 		Assert.Equal(0, At.y);
 		Assert.Equal(2, Count("PolygonJumpLandDust(Clone)"));
 		Assert.False(Anim(Player.gameObject, "Jumping"));

@@ -15,14 +15,14 @@ public class RuleTests : GameTest
 		Do("jump 5");
 		float rising = Velocity.y;
 		Do("run 1");
-		Assert.Equal(rising - 9.81f * (0.02f + 3.5f / 100), Velocity.y, 3);
+		Assert.Equal(rising - 9.81f * (1 + 3.5f) * 0.02f, Velocity.y, 3);
 		Do("jump 5");
 		Assert.True(Velocity.y < rising - 2);
 		Assert.Equal(1, Count("PolygonJumpLandDust(Clone)"));
 		float peak = 0;
 		for (int i = 0; i < 40; i++, peak = System.Math.Max(peak, At.y))
 			Do("run 1");
-		Assert.InRange(peak, 3, 4);
+		Assert.InRange(peak, 2.2f, 2.7f);
 	}
 
 	[Fact]

@@ -6,7 +6,8 @@ namespace UnityEngine
 {
 	public enum ForceMode
 	{
-		Impulse = 1
+		Impulse = 1,
+		Acceleration = 5
 	}
 
 	public static class Physics
@@ -36,7 +37,8 @@ namespace UnityEngine
 		public float mass = 1;
 		public bool useGravity = true;
 
-		public void AddForce(Vector3 force, ForceMode mode) => velocity += force / mass;
+		public void AddForce(Vector3 force, ForceMode mode) =>
+			velocity += mode == ForceMode.Acceleration ? force * Time.deltaTime : force / mass;
 	}
 
 	public class Collider : Component
