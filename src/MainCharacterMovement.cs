@@ -60,8 +60,8 @@ public class MainCharacterMovement : MonoBehaviour {
         xVel = my_RigidBody.velocity.x;
         zVel = my_RigidBody.velocity.z;
 
-        // Runs every frame, so the forward impulse added in FixedUpdate can never leave horizontal
-        // speed above maxVel.
+        // Also runs right after the forward impulse in FixedUpdate, so no physics step moves the
+        // player faster than maxVel.
         LimitVelocity();
 	}
 
@@ -72,6 +72,7 @@ public class MainCharacterMovement : MonoBehaviour {
             // An impulse of 40 is added on every physics step, and only the clamp to maxVel keeps
             // the run speed steady.
             my_RigidBody.AddForce(new Vector3(speed, 0, 0), ForceMode.Impulse);
+            LimitVelocity();
             if (!my_Animator.GetBool("Jumping"))
             {
                 my_Animator.SetBool("Moving", true);

@@ -32,6 +32,9 @@ public class JobTests : GameTest
 	{
 		Play();
 		Do("run 100");
+		float x = At.x;
+		Do("run 1");
+		Assert.Equal(Player.maxVel * 0.02f, At.x - x, 4);
 		Assert.True(At.x > 15);
 		Assert.Equal(Player.maxVel, Velocity.x);
 		Assert.True(Anim(Player.gameObject, "Moving"));
