@@ -125,9 +125,9 @@ public class MainCharacterMovement : MonoBehaviour {
         }
          foreach (ContactPoint c in col.contacts)
         {
-            // Landing dust needs a floor-like contact of under 45 degrees while in a jump and
-            // moving down, so touching a wall mid-air makes no dust.
-            if (Vector3.Angle(c.normal, Vector3.up) < maxSlopeAngle && inJump && yVel < 0)
+            // Landing dust needs a floor-like contact of under 45 degrees while Jumping, held or
+            // let go, and moving down, so touching a wall mid-air makes no dust.
+            if (Vector3.Angle(c.normal, Vector3.up) < maxSlopeAngle && my_Animator.GetBool("Jumping") && yVel < 0)
             {
                 Instantiate(jumpDust, footTrans.position, footTrans.rotation);
                 my_Animator.SetBool("Jumping", false);
