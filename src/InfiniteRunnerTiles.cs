@@ -15,7 +15,7 @@ public class InfiniteRunnerTiles : MonoBehaviour {
     public Transform ringSpawnPoint3;
     public Transform ringSpawnPoint4;
     private InfiniteRunnerTiles tempPos;
-    private int timer;
+    private int tileChoice;
     private bool IsActive;
     private int platformJustSpawned;
     public string currentTile;
@@ -33,9 +33,9 @@ public class InfiniteRunnerTiles : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
         // A value from 1 to 3, because the upper bound of the int overload is exclusive, is rolled
-        // every frame while armed, so the timer == 4 branches never run.
+        // every frame while armed, so the tileChoice == 4 branches never run.
         if(IsActive)
-        timer = Random.Range(1, 4);
+        tileChoice = Random.Range(1, 4);
 	}
 
     /// <summary>
@@ -199,9 +199,9 @@ public class InfiniteRunnerTiles : MonoBehaviour {
         if (this.gameObject.name.Equals("Trigger1"))
         {
             currentTile = other.gameObject.GetComponent<MainCharacterMovement>().currentFloorName;
-            // IsActive is cleared in the first matching branch, so the later timer checks in the
+            // IsActive is cleared in the first matching branch, so the later tileChoice checks in the
             // same call do not fire again.
-            if (other.gameObject.tag == "Player" && timer == 1 && IsActive == true)
+            if (other.gameObject.tag == "Player" && tileChoice == 1 && IsActive == true)
             {
                 IsActive = false;
                 if (currentTile.Equals("Tile2")) {
@@ -225,7 +225,7 @@ public class InfiniteRunnerTiles : MonoBehaviour {
                 }
 
             }
-            if (other.gameObject.tag == "Player" && timer == 2 && IsActive == true)
+            if (other.gameObject.tag == "Player" && tileChoice == 2 && IsActive == true)
             {
                 IsActive = false;
                 if (currentTile.Equals("Tile2")) {
@@ -248,7 +248,7 @@ public class InfiniteRunnerTiles : MonoBehaviour {
                     Debug.Log("2"); 
                 }
             }
-            if (other.gameObject.tag == "Player" && timer == 3 && IsActive == true)
+            if (other.gameObject.tag == "Player" && tileChoice == 3 && IsActive == true)
             {
                 IsActive = false;
                 if (currentTile.Equals("Tile3")) { 
@@ -271,7 +271,7 @@ public class InfiniteRunnerTiles : MonoBehaviour {
                     Debug.Log("3"); 
                 }
             }
-            if (other.gameObject.tag == "Player" && timer == 4 && IsActive == true)
+            if (other.gameObject.tag == "Player" && tileChoice == 4 && IsActive == true)
             {
                 IsActive = false;
                 if (currentTile.Equals("Tile4")) {
@@ -299,7 +299,7 @@ public class InfiniteRunnerTiles : MonoBehaviour {
         if (this.gameObject.name.Equals("Trigger2"))
         {
             currentTile = other.gameObject.GetComponent<MainCharacterMovement>().currentFloorName;
-            if (other.gameObject.tag == "Player" && timer == 2 && IsActive == true)
+            if (other.gameObject.tag == "Player" && tileChoice == 2 && IsActive == true)
             {
                 IsActive = false;
                 if (currentTile.Equals("Tile3")) {
@@ -322,7 +322,7 @@ public class InfiniteRunnerTiles : MonoBehaviour {
                     Debug.Log("3"); 
                 }
             }
-            if (other.gameObject.tag == "Player" && timer == 1 && IsActive == true)
+            if (other.gameObject.tag == "Player" && tileChoice == 1 && IsActive == true)
             {
                 IsActive = false;
                 if (currentTile.Equals("Tile1")) {
@@ -347,7 +347,7 @@ public class InfiniteRunnerTiles : MonoBehaviour {
 
                 }
             }
-            if (other.gameObject.tag == "Player" && timer == 3 && IsActive == true)
+            if (other.gameObject.tag == "Player" && tileChoice == 3 && IsActive == true)
             {
                 IsActive = false;
                 if (currentTile.Equals("Tile3")) { 
@@ -370,7 +370,7 @@ public class InfiniteRunnerTiles : MonoBehaviour {
                     Debug.Log("3"); 
                 }
             }
-            if (other.gameObject.tag == "Player" && timer == 4 && IsActive == true)
+            if (other.gameObject.tag == "Player" && tileChoice == 4 && IsActive == true)
             {
                 IsActive = false;
                 if (currentTile.Equals("Tile4")) {
@@ -398,7 +398,7 @@ public class InfiniteRunnerTiles : MonoBehaviour {
         if (this.gameObject.name.Equals("Trigger3"))
         {
             currentTile = other.gameObject.GetComponent<MainCharacterMovement>().currentFloorName;
-            if (other.gameObject.tag == "Player" && timer == 3 && IsActive == true)
+            if (other.gameObject.tag == "Player" && tileChoice == 3 && IsActive == true)
             {
                 IsActive = false;
                 if (currentTile.Equals("Tile4")) {
@@ -421,7 +421,7 @@ public class InfiniteRunnerTiles : MonoBehaviour {
                     Debug.Log("4"); 
                 }
             }
-            if (other.gameObject.tag == "Player" && timer == 1 && IsActive == true)
+            if (other.gameObject.tag == "Player" && tileChoice == 1 && IsActive == true)
             {
                 IsActive = false;
                 if (currentTile.Equals("Tile1")) {
@@ -444,7 +444,7 @@ public class InfiniteRunnerTiles : MonoBehaviour {
                     Debug.Log("1"); 
                 }
             }
-            if (other.gameObject.tag == "Player" && timer == 2 && IsActive == true)
+            if (other.gameObject.tag == "Player" && tileChoice == 2 && IsActive == true)
             {
                 IsActive = false;
                 if (currentTile.Equals("Tile2")) { 
@@ -467,7 +467,7 @@ public class InfiniteRunnerTiles : MonoBehaviour {
                     Debug.Log("2"); 
                 }
             }
-            if (other.gameObject.tag == "Player" && timer == 4 && IsActive == true)
+            if (other.gameObject.tag == "Player" && tileChoice == 4 && IsActive == true)
             {
                 IsActive = false;
                 if (currentTile.Equals("Tile4")) {
@@ -497,7 +497,7 @@ public class InfiniteRunnerTiles : MonoBehaviour {
         {
             Debug.Log("Just hit trigger 4");
             currentTile = other.gameObject.GetComponent<MainCharacterMovement>().currentFloorName;
-            if (other.gameObject.tag == "Player" && timer == 1 && IsActive == true)
+            if (other.gameObject.tag == "Player" && tileChoice == 1 && IsActive == true)
             {
                 IsActive = false;
                 if (currentTile.Equals("Tile1")) {
@@ -521,7 +521,7 @@ public class InfiniteRunnerTiles : MonoBehaviour {
                     Debug.Log("1"); 
                 }
             }
-            if (other.gameObject.tag == "Player" && timer == 2 && IsActive == true)
+            if (other.gameObject.tag == "Player" && tileChoice == 2 && IsActive == true)
             {
                 IsActive = false;
                 if (currentTile.Equals("Tile2")) {
@@ -544,7 +544,7 @@ public class InfiniteRunnerTiles : MonoBehaviour {
                     Debug.Log("2"); 
                 }
             }
-            if (other.gameObject.tag == "Player" && timer == 3 && IsActive == true)
+            if (other.gameObject.tag == "Player" && tileChoice == 3 && IsActive == true)
             {
                 IsActive = false;
                 if (currentTile.Equals("Tile3")) {
