@@ -14,7 +14,7 @@ public class InfiniteRunnerTiles : MonoBehaviour {
     public Transform ringSpawnPoint2;
     public Transform ringSpawnPoint3;
     public Transform ringSpawnPoint4;
-    private InfiniteRunnerTiles tempPos;
+    private InfiniteRunnerTiles tileRunner;
     private int tileChoice;
     private bool IsActive;
     private int platformJustSpawned;
@@ -76,7 +76,7 @@ public class InfiniteRunnerTiles : MonoBehaviour {
     /// Each call takes the next slot on a tile; four calls in a row fill slots 0 to 3, and
     /// rndPosVal goes back to -1 only when the trigger is left.
     /// </summary>
-    void SpawnRing(GameObject pos)
+    void SpawnRing(GameObject tile)
     {  
         obj = ObjectPooler.current.getPooledObject();
         // With willGrow off and every ring in use, nothing is placed.
@@ -88,22 +88,22 @@ public class InfiniteRunnerTiles : MonoBehaviour {
         
         if (rndPosVal == 0)
         {
-            ringSpawnPos = SpawnRingAtPos(rndPosVal, pos);
+            ringSpawnPos = SpawnRingAtPos(rndPosVal, tile);
         }
 
         if(rndPosVal == 1)
         {
-            ringSpawnPos = SpawnRingAtPos(rndPosVal, pos);
+            ringSpawnPos = SpawnRingAtPos(rndPosVal, tile);
         }
 
         if (rndPosVal == 2)
         {
-            ringSpawnPos = SpawnRingAtPos(rndPosVal, pos);
+            ringSpawnPos = SpawnRingAtPos(rndPosVal, tile);
         }
 
         if (rndPosVal == 3)
         {
-            ringSpawnPos = SpawnRingAtPos(rndPosVal, pos);
+            ringSpawnPos = SpawnRingAtPos(rndPosVal, tile);
         }
         
         // The ring type is told apart by the clone name Unity gives, so renaming a prefab turns
@@ -146,25 +146,25 @@ public class InfiniteRunnerTiles : MonoBehaviour {
     }
 
 
-    public Transform SpawnRingAtPos(int index, GameObject pos)
+    public Transform SpawnRingAtPos(int index, GameObject tile)
     {
         // Only the four tile objects are accepted; any other name returns null, and the position
         // lookup that follows would then throw.
-        if (pos.name.Equals("Tile1") || pos.name.Equals("Tile2") || pos.name.Equals("Tile3") || pos.name.Equals("Tile4"))
+        if (tile.name.Equals("Tile1") || tile.name.Equals("Tile2") || tile.name.Equals("Tile3") || tile.name.Equals("Tile4"))
         {
             // Uses the tile's own InfiniteRunnerTiles for its slot list, so each tile needs that
             // component on itself or on a child.
-            tempPos = pos.GetComponentInChildren<InfiniteRunnerTiles>();
-            for (int i = 0; i < tempPos.ringSpawns.Count; i++)
+            tileRunner = tile.GetComponentInChildren<InfiniteRunnerTiles>();
+            for (int i = 0; i < tileRunner.ringSpawns.Count; i++)
             {
                 // Matches as soon as the loop reaches index, so this returns ringSpawns[index]
                 // whenever the list holds at least index+1 entries.
-                if (tempPos.ringSpawns[i].gameObject == tempPos.ringSpawns[index].gameObject)
+                if (tileRunner.ringSpawns[i].gameObject == tileRunner.ringSpawns[index].gameObject)
                 {
                     // Parents the ring to the slot, so it moves along when the tile is
                     // repositioned.
-                    obj.transform.parent = tempPos.ringSpawns[index].transform;   
-                    return tempPos.ringSpawns[index];
+                    obj.transform.parent = tileRunner.ringSpawns[index].transform;   
+                    return tileRunner.ringSpawns[index];
                 }
             }
         }
