@@ -138,8 +138,7 @@ public class InfiniteRunnerTiles : MonoBehaviour {
             // 90 degrees about y.
             float randomX = Random.Range(-45, 45);
             obj.transform.localScale = new Vector3(randomScale, randomScale, randomScale);
-            Quaternion test = Quaternion.Euler(randomX, 90, 0);
-            obj.transform.rotation = test;
+            obj.transform.rotation = Quaternion.Euler(randomX, 90, 0);
             obj.SetActive(true);
         }
         
