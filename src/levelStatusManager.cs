@@ -69,7 +69,7 @@ public class levelStatusManager : MonoBehaviour
 
 		UpdateDistance();
 		UpdateHighScoreDisplay();
-		diableRings();
+		DisableRings();
 
 		// Computes the distanceTravelled
 		distanceTravelled = Mathf.RoundToInt(MainCharacterMovement.myCharacter.transform.position.x - MainCharacterMovement.myCharacter.startPoint.transform.position.x);
@@ -202,7 +202,7 @@ public class levelStatusManager : MonoBehaviour
 	}
 
 	//Disables the rings that has passed the main character
-	private void diableRings() 
+	private void DisableRings() 
 	{
 		for (int i = 0; i < RingManager.Singleton.Rings.Count; ++i)
 		{
