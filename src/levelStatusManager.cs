@@ -18,7 +18,7 @@ public class levelStatusManager : MonoBehaviour
 	private Text guiDistance;
 	private Text guiBestDist;
 	private Text guiBestRing;
-	private string dist = "Distance Travelled: ";
+	private string distanceLabel = "Distance Travelled: ";
 	private float distanceTravelled;
 	public GameObject Live1;
 	public GameObject Live2;
@@ -164,7 +164,7 @@ public class levelStatusManager : MonoBehaviour
 	
 	private void UpdateDistance()
 	{
-		guiDistance.text = dist + "\n" 
+		guiDistance.text = distanceLabel + "\n" 
 			+ distanceTravelled.ToString() + "m";	
 	}
 
