@@ -101,7 +101,7 @@ public class levelStatusManager : MonoBehaviour
 			LerpTileColor(Color.cyan);
 		}
 
-		//Increases the raing score
+		//Increases the ring score
 		for (int i = 0; i < RingManager.Singleton.Rings.Count; ++i)
 		{
 			// Each ring counts once while passed, however many frames that lasts.
