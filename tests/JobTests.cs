@@ -34,7 +34,7 @@ public class JobTests : GameTest
 		Do("run 100");
 		float x = At.x;
 		Do("run 1");
-		Assert.Equal(Player.maxVel * 0.02f, At.x - x, 4);
+		Assert.Equal(Player.maxVel * Time.deltaTime, At.x - x, 4);
 		Assert.True(At.x > 15);
 		Assert.Equal(Player.maxVel, Velocity.x);
 		Assert.True(Anim(Player.gameObject, "Moving"));
@@ -59,7 +59,7 @@ public class JobTests : GameTest
 		}
 		Assert.Equal(Player.jumpTimeFrames, held);
 		Assert.InRange(peak, 4.3f, 5f);
-		Assert.Equal(-9.81f * (1 + 3.5f) * 0.02f, lastRise, 3);
+		Assert.Equal(Physics.gravity.y * (1 + Player.gravityMultiplier) * Time.deltaTime, lastRise, 3);
 		Assert.Equal(0, At.y);
 		Assert.Equal(2, Count("PolygonJumpLandDust(Clone)"));
 		Assert.False(Anim(Player.gameObject, "Jumping"));

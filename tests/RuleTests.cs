@@ -15,7 +15,7 @@ public class RuleTests : GameTest
 		Do("jump 5");
 		float rising = Velocity.y;
 		Do("run 1");
-		Assert.Equal(rising - 9.81f * (1 + 3.5f) * 0.02f, Velocity.y, 3);
+		Assert.Equal(rising + Physics.gravity.y * (1 + Player.gravityMultiplier) * Time.deltaTime, Velocity.y, 3);
 		Do("jump 5");
 		Assert.True(Velocity.y < rising - 2);
 		Assert.Equal(1, Count("PolygonJumpLandDust(Clone)"));
