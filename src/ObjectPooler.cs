@@ -24,15 +24,15 @@ public class ObjectPooler : MonoBehaviour {
         // Makes three rings of each type, nine with the default, and parks them inactive.
         for(int i = 0; i < pooledAmount; i++)
         {
-            GameObject obj = Instantiate(VRingObject);
-            GameObject obj2 = Instantiate(HRingObject);
-            GameObject obj3 = Instantiate(ARingObject);
-            obj.SetActive(false);
-            obj2.SetActive(false);
-            obj3.SetActive(false);
-            pooledObjects.Add(obj);
-            pooledObjects.Add(obj2);
-            pooledObjects.Add(obj3);
+            GameObject vRing = Instantiate(VRingObject);
+            GameObject hRing = Instantiate(HRingObject);
+            GameObject aRing = Instantiate(ARingObject);
+            vRing.SetActive(false);
+            hRing.SetActive(false);
+            aRing.SetActive(false);
+            pooledObjects.Add(vRing);
+            pooledObjects.Add(hRing);
+            pooledObjects.Add(aRing);
         }
 	}
 
